@@ -62,5 +62,10 @@ public class ButtonAnimManager : MonoBehaviour
         ReplayButtonAnim(ReplayState.Close);
     }
 
+    void DeactiveReplayButton()
+    {
+        btn_Replay.gameObject.SetActive(false);
+    }
+
 
 }

@@ -108,8 +108,13 @@ public class CMTimer : MonoBehaviour
             RollBackPosition();
 
             _isTimerPlay = false;
-            FindObjectOfType<GameController>().GameOver();
+            TimeOver();
         }
+    }
+
+    protected virtual void TimeOver()
+    {
+        FindObjectOfType<GameController>().GameOver();
     }
 
     // 문제를 맞춰서 시간 차감

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class STDTimer : CMTimer
+{
+    protected override void TimeOver()
+    {
+        STDManager.Instance.GameOver();
+    }
+}
