@@ -61,7 +61,10 @@ public static partial class Host
             .Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null);
         if (button == null) return "no button \"" + name + "\" on screen";
         if (!button.interactable) return "\"" + name + "\" is locked";
+        string scene = EngineHost.sceneName;
         button.onClick.Invoke();
+        // A scene that the click loads gets its first frame before the player sees it.
+        if (EngineHost.sceneName != scene) EngineHost.Step();
         return "clicked " + name;
     }
 

@@ -62,7 +62,6 @@ public class MatchingCardsTests
         Assert.Equal(1, PlayerPrefs.GetInt("@CMG-STAGE1", 0));
 
         Host.Click("Back");
-        EngineHost.Step();
         Assert.Equal("clicked Stage 2", Host.Click("Stage 2"));
         Assert.Equal("CM_Stage2", EngineHost.sceneName);
     }

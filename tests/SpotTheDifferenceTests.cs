@@ -108,7 +108,6 @@ public class SpotTheDifferenceTests
         Host.Click("OK");
         Assert.Equal(1, PlayerPrefs.GetInt("@STD1-02-Clear", 0));
         Assert.Equal("STD_MainStage", EngineHost.sceneName);
-        EngineHost.Step();
         Assert.Equal("clicked STD1-03", Host.Click("STD1-03"));
     }
 
