@@ -19,11 +19,8 @@ public static partial class Host
 
     public static readonly StageScripableObject[] Puzzles = Enumerable.Range(0, 9).Select(k => new StageScripableObject
     {
-        name = "STD1-0" + (k + 1),
         stages = AnswerCounts(k).Select((count, i) => new Stage { name = "Puzzle " + (k + 1), id = "STD1-0" + (k + 1), index = k, lossTime = 3 + 2 * i }).ToArray()
     }).ToArray();
-
-    public static int CardPairs(int stage) => stage + 2;
 
     static void Build(string scene)
     {
@@ -178,8 +175,8 @@ public static partial class Host
         controller.timer = Bar<CMTimer>(game);
         controller.wrongTime = 3;
         controller.backImage = new Sprite { name = "back" };
-        controller.puzzles = Enumerable.Range(1, CardPairs(stage)).Select(n => new Sprite { name = "face " + n }).ToArray();
-        controller.btns = Enumerable.Range(0, CardPairs(stage) * 2).Select(i =>
+        controller.puzzles = Enumerable.Range(1, stage + 2).Select(n => new Sprite { name = "face " + n }).ToArray();
+        controller.btns = Enumerable.Range(0, controller.puzzles.Length * 2).Select(i =>
         {
             Button card = Btn("card " + (i + 1), cards, () => controller.OnClickCard(i));
             Img(card.gameObject, "back");

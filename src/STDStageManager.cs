@@ -41,7 +41,6 @@ public class STDStageManager : MonoBehaviour
     void Start()
     {
         ShowStage(0);
-        _STDDisplayTheMark.CovertAnswerCountToText(CurrentStageAnswer);
     }
 
     void NextStage()
@@ -54,11 +53,8 @@ public class STDStageManager : MonoBehaviour
         }
         int oldAnswerCount = _myFoundCount;
         ShowStage(_currentStage + 1);
-        _myFoundCount = 0;
-        STDManager.Instance._STDLoseTimer.InitLoseTime(stages[_currentStage].lossTime);
         // The markers are resized from the new stage's count, so this runs after the switch.
         _STDDisplayTheMark.ChangeToFindAll(oldAnswerCount);
-        _STDDisplayTheMark.CovertAnswerCountToText(CurrentStageAnswer);
     }
 
     public void StageReset()
@@ -72,12 +68,10 @@ public class STDStageManager : MonoBehaviour
             }
         }
         ShowStage(0);
-        _myFoundCount = 0;
-        STDManager.Instance._STDLoseTimer.InitLoseTime(STDManager.Instance.stageGameData.stages[0].lossTime);
         _STDDisplayTheMark.MarkReset(CurrentStageAnswer);
-        _STDDisplayTheMark.CovertAnswerCountToText(CurrentStageAnswer);
     }
 
+    // Shows only that stage, with its count from 0, its lossTime and its answers left.
     void ShowStage(int index)
     {
         _currentStage = index;
@@ -85,5 +79,8 @@ public class STDStageManager : MonoBehaviour
         {
             stageObjects[i].SetActive(i == index);
         }
+        _myFoundCount = 0;
+        STDManager.Instance._STDLoseTimer.InitLoseTime(STDManager.Instance.stageGameData.stages[index].lossTime);
+        _STDDisplayTheMark.CovertAnswerCountToText(CurrentStageAnswer);
     }
 }
