@@ -148,7 +148,7 @@ public class CMTimer : MonoBehaviour
             ColorAlert(_alertSecondColor);
             ShakeAlert(_shakeSecondFactor);
         }
-        else if (_isFirstChanged == false && _alertTimeFirst > leftTime)
+        else if (_isSecondChanged == false && _isFirstChanged == false && _alertTimeFirst > leftTime)
         {
             ColorAlert(_alertFirstColor);
             ShakeAlert(_shakeFirstFactor);   
@@ -186,6 +186,7 @@ public class CMTimer : MonoBehaviour
         _timerImage.GetComponent<RectTransform>().sizeDelta = _originImageSize;
         RollBackPosition();
         _timerImage.color = _originColor;
+        _isFirstChanged = _isSecondChanged = false;
     }
 
     public void TimerReset(float time)
@@ -196,6 +197,7 @@ public class CMTimer : MonoBehaviour
         _timerImage.GetComponent<RectTransform>().sizeDelta = _originImageSize;
         RollBackPosition();
         _timerImage.color = _originColor;
+        _isFirstChanged = _isSecondChanged = false;
     }
     #endregion
     //---------------------------------------------------
@@ -225,6 +227,7 @@ public class CMTimer : MonoBehaviour
         _timerImage.color = _originColor;
         _timerImage.fillAmount = 1;
         _leftTime = timeLimit;
+        _isFirstChanged = _isSecondChanged = false;
         _isTimerPlay = true;
     }
     #endregion

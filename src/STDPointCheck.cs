@@ -38,6 +38,7 @@ public class STDPointCheck : MonoBehaviour
 
     public void Reset()
     {
+        StopAllCoroutines();
         //충돌체 리셋
         if (!STDManager.Instance.test)
         {

@@ -199,6 +199,8 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) => routines.Remove(routine);
 
+        public void StopAllCoroutines() => routines.Clear();
+
         internal void StepRoutines()
         {
             foreach (IEnumerator routine in routines.ToList())

@@ -144,6 +144,8 @@ public class SpotTheDifferenceTests
         Assert.Equal(60 - 3.1f, TimeLeft, 1);
         Host.Click("spot 1");
         Assert.Equal(1, stages.MyFoundCount);
+        EngineHost.Run(30);
+        Assert.True(manager._STDTimer._timerImage.color.Equals(manager._STDTimer._alertFirstColor));
     }
 
     [Fact]
