@@ -21,7 +21,7 @@ public class ResultScore : MonoBehaviour
     /// </summary>
     public void Init(float clearTime, float remainTime, int numOfChallenges)
     {
-        var temp = remainTime * remainTimeBonusRate;
+        var remainTimeScore = remainTime * remainTimeBonusRate;
         #region 점수계산
 
         var challengeBonus = bonusChanllengeCount - numOfChallenges;
@@ -29,7 +29,7 @@ public class ResultScore : MonoBehaviour
         // subtracts points.
         challengeBonus = challengeBonus >= 0 ? challengeBonus : 0;
 
-        var result = ( (int)temp + challengeBonus * 100 );
+        var result = ( (int)remainTimeScore + challengeBonus * 100 );
 
         #endregion
 
